@@ -45,7 +45,8 @@ namespace Tests
 			Assert.False(UserRetention.AddUserRetentionDependOnCreateTime(repo, 1));
 			Assert.Equal(1, CountAt(today, 0));
 
-			int startOfToday = CustomDate.Now - CustomDate.Now % 86400;
+			int now = CustomDate.Now;
+			int startOfToday = now - now % 86400;
 			UserRetention.ImportUser(repo, 2, startOfToday - 2 * 86400 - 1, startOfToday - 2 * 86400 - 1);
 			Assert.True(UserRetention.AddUserRetentionDependOnCreateTime(repo, 2));
 			Assert.Equal(1, CountAt(today - 3, 3));
