@@ -59,7 +59,8 @@ namespace Sellerix.UserRetention.Logic
 						retention = retentionRepository.Create(createdAt, retentionNumber);
 				}
 			}
-			retention.Count++;
+			lock (RetentionLockObj)
+				retention.Count++;
 			return true;
 		}
 		public static bool AddUserRetentionDependOnCreateTime(IRepositoryLibrary repo, long userId)
@@ -74,6 +75,7 @@ namespace Sellerix.UserRetention.Logic
 				user = userRepository.Create(userId, timestamp, today, timestamp, today);
 			}
 			else if ((user.LastLoginedAtDay == user.CreatedAtDay && user.CreatedAtDay == today) ||
+					 user.LastLoginedAtDay == today ||
 					 user.CreatedAt + 86400 * (today - user.CreatedAtDay) <= CustomDate.Now)
 			{
 				return false;
@@ -93,7 +95,8 @@ namespace Sellerix.UserRetention.Logic
 						retention = retentionRepository.Create(createdAt, retentionNumber);
 				}
 			}
-			retention.Count++;
+			lock (RetentionLockObj)
+				retention.Count++;
 			return true;
 		}
 		public static List<Retention> GetRetentions(IRepositoryLibrary repo, int date, int period)
@@ -144,7 +147,8 @@ namespace Sellerix.UserRetention.Logic
 						retention = retentionRepository.Create(createdAtDay, retentionNumber);
 				}
 			}
-			retention.Count++;
+			lock (RetentionLockObj)
+				retention.Count++;
 			return retention;
 		}
 	}

@@ -50,6 +50,7 @@ namespace Tests
 			UserRetention.ImportUser(repo, 2, startOfToday - 2 * 86400 - 1, startOfToday - 2 * 86400 - 1);
 			Assert.True(UserRetention.AddUserRetentionDependOnCreateTime(repo, 2));
 			Assert.Equal(1, CountAt(today - 3, 3));
+			Assert.False(UserRetention.AddUserRetentionDependOnCreateTime(repo, 2));
 
 			UserRetention.ImportUser(repo, 3, startOfToday - 3 * 86400, startOfToday - 3 * 86400);
 			Assert.False(UserRetention.AddUserRetentionDependOnCreateTime(repo, 3));
