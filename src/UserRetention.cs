@@ -40,23 +40,23 @@ namespace Sellerix.UserRetention.Logic
 			{
 				return false;
 			}
-			int createdAt=user.CreatedAtDay;
+			int createdAtDay=user.CreatedAtDay;
 			user.LastLoginedAt = CustomDate.Now;
 			user.LastLoginedAtDay = today;
 			// For example, created on day 100 and returning on day 103 gives offset 3. A brand-new
 			// user gets offset 0.
-			int retentionNumber = today - createdAt;
+			int retentionNumber = today - createdAtDay;
 			IRetentionRepository retentionRepository = repo.Get<IRetentionRepository>();
-			Retention retention = retentionRepository.Query(createdAt, retentionNumber).FirstOrDefault();
+			Retention retention = retentionRepository.Query(createdAtDay, retentionNumber).FirstOrDefault();
 			if (retention == null)
 			{
 				lock (RetentionLockObj)
 				{
 					// Queries again inside the lock so that two callers that both missed the row
 					// do not each create one.
-					retention = retentionRepository.Query(createdAt, retentionNumber).FirstOrDefault();
+					retention = retentionRepository.Query(createdAtDay, retentionNumber).FirstOrDefault();
 					if (retention == null)
-						retention = retentionRepository.Create(createdAt, retentionNumber);
+						retention = retentionRepository.Create(createdAtDay, retentionNumber);
 				}
 			}
 			lock (RetentionLockObj)
@@ -80,19 +80,19 @@ namespace Sellerix.UserRetention.Logic
 			{
 				return false;
 			}
-			int createdAt = user.CreatedAtDay;
+			int createdAtDay = user.CreatedAtDay;
 			user.LastLoginedAt = CustomDate.Now;
 			user.LastLoginedAtDay = today;
-			int retentionNumber = today - createdAt;
+			int retentionNumber = today - createdAtDay;
 			IRetentionRepository retentionRepository = repo.Get<IRetentionRepository>();
-			Retention retention = retentionRepository.Query(createdAt, retentionNumber).FirstOrDefault();
+			Retention retention = retentionRepository.Query(createdAtDay, retentionNumber).FirstOrDefault();
 			if (retention == null)
 			{
 				lock (RetentionLockObj)
 				{
-					retention = retentionRepository.Query(createdAt, retentionNumber).FirstOrDefault();
+					retention = retentionRepository.Query(createdAtDay, retentionNumber).FirstOrDefault();
 					if (retention == null)
-						retention = retentionRepository.Create(createdAt, retentionNumber);
+						retention = retentionRepository.Create(createdAtDay, retentionNumber);
 				}
 			}
 			lock (RetentionLockObj)
